@@ -848,7 +848,7 @@ public class GameManager : MonoBehaviour
 		/// <summary>
 		/// スロットの結果を呼び出す
 		/// </summary>
-		public void InvokeSlotResult (SlotItem hitId)
+		public void InvokeSlotResult (Zoo.MewMewCatTrolley.Slot.SlotItem hitId)
 		{
 				// カートが死んでいた場合何も演出を行わない
 				if (!cart.IsAlive ()) {
@@ -856,21 +856,21 @@ public class GameManager : MonoBehaviour
 				}
 
 				switch (hitId) {
-				case SlotItem.Muteki: // 無敵
+				case Zoo.MewMewCatTrolley.Slot.SlotItem.Muteki: // 無敵
 						cart.SetMuteki ();
 						break;
-				case SlotItem.Jet: // ジェット
+				case Zoo.MewMewCatTrolley.Slot.SlotItem.Jet: // ジェット
 						cart.SetJet ();
 						break;
-				case SlotItem.Men: // 1人
+				case Zoo.MewMewCatTrolley.Slot.SlotItem.Men: // 1人
 						SingletonMonoBehaviour<GameEventManager>.Instance.DropMen ();
 						break;
-				case SlotItem.Menlot: // 3人
+				case Zoo.MewMewCatTrolley.Slot.SlotItem.Menlot: // 3人
 						SingletonMonoBehaviour<GameEventManager>.Instance.DropMen ();
 						SingletonMonoBehaviour<GameEventManager>.Instance.DropMen (0.5f);
 						SingletonMonoBehaviour<GameEventManager>.Instance.DropMen (1.0f);
 						break;
-				case SlotItem.Missile: // ミサイル
+				case Zoo.MewMewCatTrolley.Slot.SlotItem.Missile: // ミサイル
 						SingletonMonoBehaviour<GameEventManager>.Instance.LaunchMissiles ();
 						break;
 				}
