@@ -306,6 +306,9 @@ public class RunTests : GameWorld {
 		Assert.Contains("text=\"" + first + " m\"", Do("show " + Over + "BestText"));
 		Assert.False(Logged("seNewRecord"));
 		Assert.True(Logged("Lobi: score " + second + " sent to ranking distance"));
+		Do("click " + Over + "BackPanel/LobiRankingButton");
+		string ranking = EngineHost.Log.Last(l => l.StartsWith("Lobi: ranking screen opens"));
+		Assert.InRange(ranking.IndexOf(". " + first + " ("), 0, ranking.IndexOf(". " + second + " (") - 1);
 	}
 
 	[Fact]
