@@ -45,7 +45,8 @@ public static class Commands {
 			case "show":
 				return Show(arg);
 			case "app-pause":
-				return AppPause(bool.Parse(arg));
+				EngineHost.ApplicationPause(bool.Parse(arg));	// the device sends it to every script
+				return "";
 			}
 		} catch (FormatException) {
 		} catch (ArgumentException) {
@@ -64,31 +65,34 @@ public static class Commands {
 	}
 
 	static string Click(string path) {
-		GameObject go = EngineHost.FindPath(path);
-		Button btn = go == null ? null : go.GetComponent<Button>();
-		if (btn == null) {
-			return "click " + path + ": no button there";
+		string why;
+		Button btn = Usable<Button>("click", path, out why);
+		if (btn != null) {
+			btn.onClick.Invoke();
 		}
-		string why = Inactive(go) ?? (btn.interactable ? null : "it is not interactable");
-		if (why != null) {
-			return "click " + path + ": refused, " + why;
-		}
-		btn.onClick.Invoke();
-		return "";
+		return why;
 	}
 
 	static string Slide(string path, float value) {
+		string why;
+		Slider slider = Usable<Slider>("slide", path, out why);
+		if (slider != null) {
+			slider.value = value;
+		}
+		return why;
+	}
+
+	// The control at path, or null and why a player couldn't use it.
+	static T Usable<T>(string cmd, string path, out string why) where T : Selectable {
 		GameObject go = EngineHost.FindPath(path);
-		Slider slider = go == null ? null : go.GetComponent<Slider>();
-		if (slider == null) {
-			return "slide " + path + ": no slider there";
+		T control = go == null ? null : go.GetComponent<T>();
+		why = control == null ? "no " + typeof(T).Name.ToLower() + " there" : Inactive(go) ?? (control.interactable ? null : "it is not interactable");
+		if (why == null) {
+			why = "";
+			return control;
 		}
-		string why = Inactive(go) ?? (slider.interactable ? null : "it is not interactable");
-		if (why != null) {
-			return "slide " + path + ": refused, " + why;
-		}
-		slider.value = value;
-		return "";
+		why = cmd + " " + path + ": " + (control == null ? why : "refused, " + why);
+		return null;
 	}
 
 	static string Show(string path) {
@@ -123,11 +127,5 @@ public static class Commands {
 			s += string.Format(CultureInfo.InvariantCulture, " position=({0:0.##}, {1:0.##})", pos.x, pos.y);
 		}
 		return s;
-	}
-
-	// The device sends OnApplicationPause to every script of the scene.
-	static string AppPause(bool pause) {
-		EngineHost.ApplicationPause(pause);
-		return "";
 	}
 }

@@ -9,8 +9,8 @@ namespace UnityEngine {
 		static string sceneName;
 		static bool quit;
 		static List<string> log = new List<string>();
-		internal static double time, fixedTime, unscaledTime, levelLoadTime;
-		internal static float deltaTime, unscaledDelta;
+		internal static double time, fixedTime;
+		internal static float deltaTime;
 		internal static int frameCount;
 		internal static bool inFixed;
 		internal static int screenW = 640, screenH = 1136;
@@ -29,8 +29,8 @@ namespace UnityEngine {
 			sceneName = null;
 			quit = false;
 			log.Clear();
-			time = fixedTime = unscaledTime = levelLoadTime = 0;
-			deltaTime = unscaledDelta = 0; frameCount = 0; inFixed = false;
+			time = fixedTime = 0;
+			deltaTime = 0; frameCount = 0; inFixed = false;
 			Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f;
 			Application.targetFrameRate = 0;
 			screenW = 640; screenH = 1136;
@@ -54,7 +54,6 @@ namespace UnityEngine {
 			}
 			World.UnloadScene();
 			sceneName = name;
-			levelLoadTime = time;
 			World.hold++;
 			try { build(); }
 			catch (Exception e) { Debug.LogException(e); }
@@ -70,8 +69,6 @@ namespace UnityEngine {
 		public static void Frame() {
 			float dt = Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 60f;
 			frameCount++;
-			unscaledTime += dt;
-			unscaledDelta = dt;
 			deltaTime = dt * Time.timeScale;
 			time += deltaTime;
 			keysBefore = keysNow;

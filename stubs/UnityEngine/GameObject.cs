@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public int layer { get; set; }
 		public Transform transform { get; internal set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0) {
 			foreach (var t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
@@ -90,13 +89,11 @@ namespace UnityEngine {
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		/// <summary>Calls the method of that name (any access level) on every MonoBehaviour of this object.</summary>
-		public void SendMessage(string methodName, object value = null) {
+		public void SendMessage(string methodName) {
 			bool found = false;
 			foreach (var c in comps.ToArray()) {
 				if (!(c is MonoBehaviour) || c.destroyed) continue;
-				var m = value != null ? World.FindMethod(c.GetType(), methodName, 1, value.GetType()) : null;
-				if (m != null) { found = true; World.Call(m, c, value); continue; }
-				m = World.FindMethod(c.GetType(), methodName, 0);
+				var m = World.FindMethod(c.GetType(), methodName, 0);
 				if (m != null) { found = true; World.Call(m, c); }
 			}
 			if (!found)
@@ -141,20 +138,22 @@ namespace UnityEngine {
 			}
 		}
 
-		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
-		public void SetParent(Transform p, bool worldPositionStays) {
-			Vector3 wp = position;
-			Quaternion wr = rotation;
-			if (parentT is not null) parentT.children.Remove(this);
-			parentT = p;
-			if (p is not null) p.children.Add(this);
-			if (worldPositionStays) { position = wp; rotation = wr; }
-			World.SweepAwake();
+		/// <summary>Setting it keeps the world position and rotation.</summary>
+		public Transform parent {
+			get { return parentT; }
+			set {
+				Vector3 wp = position;
+				Quaternion wr = rotation;
+				if (parentT is not null) parentT.children.Remove(this);
+				parentT = value;
+				if (value is not null) value.children.Add(this);
+				position = wp;
+				rotation = wr;
+				World.SweepAwake();
+			}
 		}
 		public Transform root { get { Transform t = this; while (t.parentT is not null) t = t.parentT; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>A direct child by name ("a/b" walks down), inactive ones too; null if none.</summary>
 		public Transform FindChild(string name) {

@@ -14,7 +14,7 @@ namespace UnityEngine {
 		public static int frameCount { get { return EngineHost.frameCount; } }
 	}
 
-	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
+	public enum SystemLanguage { English = 10, Japanese = 22 }
 
 	public static class Application {
 		public static int targetFrameRate { get; set; }
@@ -30,14 +30,12 @@ namespace UnityEngine {
 		public static void Quit() { EngineHost.Quit(); }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323, Mouse1 = 324 }
+	public enum KeyCode { None = 0, Escape = 27, Mouse0 = 323 }
 
 	public static class Input {
 		public static bool GetKey(KeyCode key) { return EngineHost.keysNow.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return EngineHost.keysNow.Contains(key) && !EngineHost.keysBefore.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !EngineHost.keysNow.Contains(key) && EngineHost.keysBefore.Contains(key); }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 		public static Vector3 mousePosition { get { return EngineHost.mouseNow; } }
 	}
@@ -111,10 +109,8 @@ namespace UnityEngine {
 		public static bool HasKey(string key) { Ensure(); return values.ContainsKey(key); }
 		public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { var v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
 		public static float GetFloat(string key, float defaultValue = 0f) { var v = Get(key, 'f'); return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
-		public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
 	}
 
 	public static class Debug {
@@ -124,20 +120,14 @@ namespace UnityEngine {
 		}
 		static string Text(object m) { return m == null ? "Null" : m.ToString(); }
 		public static void Log(object message) { Write(Text(message), false); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Write("Warning: " + Text(message), false); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write("Error: " + Text(message), true); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
 	}
 
 	/// <summary>A named blank placeholder for a sound asset.</summary>
 	public class AudioClip : Object {
 		public AudioClip(string name) { this.name = name; }
-		public float length { get { return 0f; } }
 	}
 
 	/// <summary>A named blank placeholder for an image asset.</summary>
@@ -199,7 +189,6 @@ namespace UnityEngine {
 
 	public class SpriteRenderer : Renderer {
 		public Sprite sprite { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class ParticleSystem : Component {

@@ -52,7 +52,6 @@ namespace UnityEngine {
 		public AudioSource audio { get { return owner.audio; } }
 		public Camera camera { get { return owner.camera; } }
 		public Renderer renderer { get { return owner.renderer; } }
-		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component {
@@ -67,11 +66,10 @@ namespace UnityEngine {
 		public void CancelInvoke(string methodName) { World.CancelInvoke(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartRoutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value) {
-			var m = World.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+		public Coroutine StartCoroutine(string methodName) {
+			var m = World.FindMethod(GetType(), methodName, 0);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var e = World.Call(m, this, value == null ? null : new[] { value }) as IEnumerator;
+			var e = World.Call(m, this) as IEnumerator;
 			return e == null ? null : World.StartRoutine(this, e);
 		}
 	}

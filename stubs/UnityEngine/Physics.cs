@@ -24,21 +24,15 @@ namespace UnityEngine {
 	public class Collider2D : Behaviour {
 		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
-		public Rigidbody2D attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody2D>(); } }
+		internal Rigidbody2D Body { get { return gameObject.GetComponentInParent<Rigidbody2D>(); } }
 		internal Vector2 Center { get { var s = transform.lossyScale; return (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y); } }
 		/// <summary>Half extents of the axis-aligned box this collider covers.</summary>
 		internal virtual Vector2 Half { get { return Vector2.zero; } }
 	}
 
 	public class BoxCollider2D : Collider2D {
-		public Vector2 size { get; set; } = Vector2.one;
+		public Vector2 size { get; set; } = new Vector2(1, 1);
 		internal override Vector2 Half { get { var s = transform.lossyScale; return new Vector2(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y)) * 0.5f; } }
-	}
-
-	public class CircleCollider2D : Collider2D {
-		public float radius { get; set; } = 0.5f;
-		internal float R { get { var s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
-		internal override Vector2 Half { get { return new Vector2(R, R); } }
 	}
 
 	public class Collision2D {
@@ -54,13 +48,11 @@ namespace UnityEngine {
 	}
 
 	public static class Physics2D {
-		public const int DefaultRaycastLayers = ~4;	// all but Ignore Raycast
-		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+		public static Vector2 gravity { get; } = new Vector2(0f, -9.81f);
 		static bool[,] ignored = new bool[32, 32];
 		internal static HashSet<long> overlaps = new HashSet<long>();
 
 		internal static void Reset() {
-			gravity = new Vector2(0f, -9.81f);
 			ignored = new bool[32, 32];
 			overlaps.Clear();
 		}
@@ -79,7 +71,7 @@ namespace UnityEngine {
 			var cols = new List<Collider2D>();
 			var bodyOf = new List<Rigidbody2D>();
 			foreach (var c in World.colliders)
-				if (c.Alive && c.enabled && c.gameObject.Live) { cols.Add(c); bodyOf.Add(c.attachedRigidbody); }
+				if (c.Alive && c.enabled && c.gameObject.Live) { cols.Add(c); bodyOf.Add(c.Body); }
 			var centers = new Vector2[cols.Count];
 			var halves = new Vector2[cols.Count];
 			for (int i = 0; i < cols.Count; i++) { centers[i] = cols[i].Center; halves[i] = cols[i].Half; }
@@ -90,7 +82,7 @@ namespace UnityEngine {
 					var bi = bodyOf[i]; var bj = bodyOf[j];
 					if (bi is null && bj is null || ReferenceEquals(bi, bj)) continue;
 					if (ignored[cols[i].gameObject.layer & 31, cols[j].gameObject.layer & 31]) continue;
-					if (!Overlap(cols[i], centers[i], halves[i], centers[j], halves[j], cols[j])) continue;
+					if (Math.Abs(centers[i].x - centers[j].x) > halves[i].x + halves[j].x || Math.Abs(centers[i].y - centers[j].y) > halves[i].y + halves[j].y) continue;
 					int a = cols[i].id, b = cols[j].id;
 					long key = ((long)Math.Min(a, b) << 32) | (uint)Math.Max(a, b);
 					now.Add(key);
@@ -113,21 +105,8 @@ namespace UnityEngine {
 					if (c is MonoBehaviour mb && mb.Alive && g.Live) World.Hook(mb, hook, arg);
 		}
 
-		/// <summary>Boxes as axis-aligned boxes, circles as circles (a point is a box of half size 0).</summary>
-		internal static bool Overlap(Collider2D a, Vector2 ca, Vector2 ha, Vector2 cb, Vector2 hb, Collider2D b = null) {
-			var ra = a as CircleCollider2D; var rb = b as CircleCollider2D;
-			if (ra != null && rb != null) return (ca - cb).sqrMagnitude <= (ra.R + rb.R) * (ra.R + rb.R);
-			if (ra != null || rb != null) {
-				Vector2 cc = ra != null ? ca : cb, bc = ra != null ? cb : ca, bh = ra != null ? hb : ha;
-				float r = ra != null ? ra.R : rb.R;
-				var near = new Vector2(Mathf.Clamp(cc.x, bc.x - bh.x, bc.x + bh.x), Mathf.Clamp(cc.y, bc.y - bh.y, bc.y + bh.y));
-				return (near - cc).sqrMagnitude <= r * r;
-			}
-			return Math.Abs(ca.x - cb.x) <= ha.x + hb.x && Math.Abs(ca.y - cb.y) <= ha.y + hb.y;
-		}
-
 		/// <summary>The nearest collider on the masked layers along the ray; a miss gives default (point 0,0, collider null).</summary>
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) {
 			var best = default(RaycastHit2D);
 			float bestT = float.PositiveInfinity;
 			Vector2 d = direction.normalized;
@@ -142,13 +121,6 @@ namespace UnityEngine {
 		}
 		static float Enter(Collider2D c, Vector2 o, Vector2 d) {
 			Vector2 ctr = c.Center;
-			if (c is CircleCollider2D circ) {
-				Vector2 m = o - ctr;
-				float r = circ.R, b = Vector2.Dot(m, d), cc = m.sqrMagnitude - r * r;
-				if (cc <= 0) return 0;
-				float disc = b * b - cc;
-				return b > 0 || disc < 0 ? -1 : -b - (float)Math.Sqrt(disc);
-			}
 			Vector2 h = c.Half;
 			float tmin = 0, tmax = float.PositiveInfinity;
 			for (int k = 0; k < 2; k++) {

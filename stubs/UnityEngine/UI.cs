@@ -10,7 +10,6 @@ namespace UnityEngine.Events {
 	public class UnityEvent {
 		List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		/// <summary>Calls every listener; an exception is logged and the next listener still runs.</summary>
 		public void Invoke() {
 			foreach (var c in calls.ToArray()) {
@@ -22,7 +21,6 @@ namespace UnityEngine.Events {
 	public class UnityEvent<T0> {
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke(T0 arg0) {
 			foreach (var c in calls.ToArray()) {
 				try { c(arg0); } catch (Exception e) { Debug.LogException(e); }
@@ -56,14 +54,12 @@ namespace UnityEngine.UI {
 	public class Slider : Selectable {
 		public class SliderEvent : UnityEvent<float> { }
 		float current;
-		public float minValue { get; set; } = 0f;
-		public float maxValue { get; set; } = 1f;
 		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-		/// <summary>Clamped to [minValue, maxValue]; a change calls onValueChanged.</summary>
+		/// <summary>Clamped to [0, 1]; a change calls onValueChanged.</summary>
 		public float value {
 			get { return current; }
 			set {
-				float v = Mathf.Clamp(value, minValue, maxValue);
+				float v = Mathf.Clamp01(value);
 				if (v == current) return;
 				current = v;
 				onValueChanged.Invoke(v);

@@ -36,16 +36,15 @@ namespace UnityEngine {
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		/// <summary>An instance method of that name and parameter count, at any access level, on the type or its bases.</summary>
-		internal static MethodInfo FindMethod(Type type, string name, int argc, Type argType = null) {
-			if (argType == null && methodCache.TryGetValue((type, name, argc), out var hit)) return hit;
+		internal static MethodInfo FindMethod(Type type, string name, int argc) {
+			if (methodCache.TryGetValue((type, name, argc), out var hit)) return hit;
 			MethodInfo found = null;
 			for (Type t = type; t != null && found == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (var m in t.GetMethods(All)) {
 					if (m.Name != name) continue;
-					var ps = m.GetParameters();
-					if (ps.Length == argc && (argType == null || ps[0].ParameterType.IsAssignableFrom(argType))) { found = m; break; }
+					if (m.GetParameters().Length == argc) { found = m; break; }
 				}
-			if (argType == null) methodCache[(type, name, argc)] = found;
+			methodCache[(type, name, argc)] = found;
 			return found;
 		}
 

@@ -1,6 +1,4 @@
 // Stand-in for the store and billing service's catalogue types (what a game's store assets are built from).
-using System.Collections.Generic;
-
 namespace Soomla.Store {
 	/// <summary>The game's catalogue, handed to SoomlaStore.Initialize.</summary>
 	public interface IStoreAssets {
@@ -61,15 +59,7 @@ namespace Soomla.Store {
 		public NonConsumableItem(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) { }
 	}
 
-	public class VirtualCategory {
-		public string Name;
-		public List<string> GoodItemIds;
-
-		public VirtualCategory(string name, List<string> goodItemIds) {
-			Name = name;
-			GoodItemIds = goodItemIds;
-		}
-	}
+	public class VirtualCategory { }
 
 	public abstract class PurchaseType { }
 
@@ -93,7 +83,7 @@ namespace Soomla.Store {
 	}
 
 	public class MarketItem {
-		public enum Consumable { NONCONSUMABLE, CONSUMABLE, SUBSCRIPTION }
+		public enum Consumable { NONCONSUMABLE, CONSUMABLE }
 
 		public string ProductId;
 		public Consumable consumable;

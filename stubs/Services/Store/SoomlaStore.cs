@@ -81,7 +81,7 @@ namespace Soomla.Store {
 					error("insufficient " + price.TargetItemId + " to buy " + itemId);
 					return;
 				}
-				Balances()[price.TargetItemId] -= price.Amount;
+				SoomlaStore.Balances[price.TargetItemId] -= price.Amount;
 				Debug.Log("Store: " + itemId + " bought for " + price.Amount + " " + price.TargetItemId);
 				give(item);
 			}
@@ -90,26 +90,22 @@ namespace Soomla.Store {
 
 		public static int GetItemBalance(string itemId) {
 			int balance;
-			return Balances().TryGetValue(itemId ?? "", out balance) ? balance : 0;
+			return SoomlaStore.Balances.TryGetValue(itemId ?? "", out balance) ? balance : 0;
 		}
 
 		/// <summary>Uses up an amount of an item (a balance never goes below zero).</summary>
 		public static void TakeItem(string itemId, int amount) {
-			Balances()[itemId] = Math.Max(0, GetItemBalance(itemId) - amount);
-		}
-
-		static Dictionary<string, int> Balances() {
-			return SoomlaStore.Balances;
+			SoomlaStore.Balances[itemId] = Math.Max(0, GetItemBalance(itemId) - amount);
 		}
 
 		static void give(PurchasableVirtualItem item) {
 			var pack = item as VirtualCurrencyPack;
 			if (pack != null) {
-				Balances()[pack.CurrencyItemId] = GetItemBalance(pack.CurrencyItemId) + pack.CurrencyAmount;
+				SoomlaStore.Balances[pack.CurrencyItemId] = GetItemBalance(pack.CurrencyItemId) + pack.CurrencyAmount;
 			} else if (item is NonConsumableItem) {
-				Balances()[item.ItemId] = 1;
+				SoomlaStore.Balances[item.ItemId] = 1;
 			} else {
-				Balances()[item.ItemId] = GetItemBalance(item.ItemId) + 1;
+				SoomlaStore.Balances[item.ItemId] = GetItemBalance(item.ItemId) + 1;
 			}
 		}
 
