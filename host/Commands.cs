@@ -82,8 +82,9 @@ public static class Commands {
 		return why;
 	}
 
-	// The control at path, or null and why a player couldn't use it.
+	// The control at path, or null and why a player couldn't use it. A press comes after the Starts that are due.
 	static T Usable<T>(string cmd, string path, out string why) where T : Selectable {
+		EngineHost.RunStarts();
 		GameObject go = EngineHost.FindPath(path);
 		T control = go == null ? null : go.GetComponent<T>();
 		why = control == null ? "no " + typeof(T).Name.ToLower() + " there" : Inactive(go) ?? (control.interactable ? null : "it is not interactable");

@@ -371,9 +371,11 @@ public static class Scenes {
 		tc.tutoEn = Sprs("tuto_en_", 7);
 		tc.tutoJp = Sprs("tuto_jp_", 7);
 		for (int i = 0; i < 7; i++) {
-			Img(tuto, "Panel0" + i);
+			Image panel = Img(tuto, "Panel0" + i);
+			if (i != 1 && i != 2) {	// the panels that wait for Next; 1 and 2 wait for a tap
+				Btn(panel.transform, "NextButton", tc.NextBtnTapped);
+			}
 		}
-		Btn(tuto, "NextButton", tc.NextBtnTapped);
 
 		GameObject fader = Obj("BgFader", null, typeof(Animator), typeof(BgFader));
 		fader.Get<Animator>().AddEvent("FadeTrigger", 0.5f, "BgLevelUp");	// mid-fade, the backgrounds change level

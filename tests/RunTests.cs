@@ -102,8 +102,11 @@ public class RunTests : GameWorld {
 		Assert.Contains("interactable=False", Do("show GamePlayGui/PauseButton"));
 		// phases 1 and 2 go on with a tap (and jump), the others with Next
 		for (int phase = 0; phase < 7; phase++) {
-			FramesUntil(() => Time.timeScale == 0f);
 			string panel = "GamePlayGui/TutorialPanel/Panel0" + phase;
+			if (phase != 1 && phase != 2) {
+				Assert.Contains("refused", Do("click " + panel + "/NextButton"));	// no panel waits yet
+			}
+			FramesUntil(() => Time.timeScale == 0f);
 			Assert.True(Active(panel));
 			if (phase == 1 || phase == 2) {
 				int jumps = LogCount("play one shot seJump");
@@ -112,7 +115,7 @@ public class RunTests : GameWorld {
 			} else {
 				Do("tap");
 				Assert.Equal(0f, Time.timeScale);
-				Do("click GamePlayGui/TutorialPanel/NextButton", "frames 1");
+				Do("click " + panel + "/NextButton", "frames 1");
 			}
 			Assert.Equal(1f, Time.timeScale);
 			Assert.False(Active(panel));

@@ -77,7 +77,7 @@ public class SlotAndTutorialTests : GameWorld {
 			Do("frames 1");
 			Assert.Equal(0f, Time.timeScale);
 			Assert.Contains(": active", Do("show GamePlayGui/TutorialPanel/Panel0" + phase));
-			Do(phase == 1 || phase == 2 ? "tap" : "click GamePlayGui/TutorialPanel/NextButton", "frames 1");
+			Do(phase == 1 || phase == 2 ? "tap" : "click GamePlayGui/TutorialPanel/Panel0" + phase + "/NextButton", "frames 1");
 		}
 		Do("frames 16");
 		Assert.True(Find<SaveManager>().Info_TutoEnded);

@@ -22,10 +22,12 @@ public class TitleTests : GameWorld {
 	[Fact]
 	public void OptionVolumesAreKeptAfterARestart() {
 		Boot(2);
-		Do("click " + Menu + "OptionButton", "frames 2",
+		// no frame between the presses: each press still comes after the Starts that are due
+		Do("click " + Menu + "OptionButton",
 			"slide " + Menu + "OptionPanel/BackPanel/BgmSlider 0.3", "slide " + Menu + "OptionPanel/BackPanel/SeSlider 0.6",
 			"click " + Menu + "OptionPanel/BackPanel/CloseButton");
 		Assert.False(Active(Menu + "OptionPanel"));
+		Assert.False(Logged("Exception"));
 
 		Boot(2);
 		Do("frames 2", "click " + Menu + "OptionButton", "frames 2");

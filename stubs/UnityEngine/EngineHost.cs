@@ -102,6 +102,9 @@ namespace UnityEngine {
 			}
 		}
 
+		/// <summary>Runs the Starts that are due, as a frame begins: the host's presses come after them, as the engine's do.</summary>
+		public static void RunStarts() { World.RunStarts(); }
+
 		/// <summary>Runs n frames, or fewer once Application.Quit was called.</summary>
 		public static void Frames(int n) { for (int i = 0; i < n && !quit; i++) Frame(); }
 
