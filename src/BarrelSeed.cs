@@ -21,8 +21,8 @@ public class BarrelSeed : MonoBehaviour {
 		// パーセント計算
 		float pct = percent;
 		if (pct <= 0.0f) {
-			// A percent of 0 or below returns before Destroy, so the invisible seed stays in the
-			// scene.
+			// A percent of 0 or below spawns nothing, and the invisible seed removes itself.
+			Destroy (this.gameObject);
 			return;
 		}
 		
@@ -32,6 +32,7 @@ public class BarrelSeed : MonoBehaviour {
 		
 		float rndPercent = Random.Range (0.0f, 100.0f);
 		if (rndPercent > pct) {
+			Destroy (this.gameObject);
 			return;
 		}
 		

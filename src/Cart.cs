@@ -279,8 +279,14 @@ public class Cart : MonoBehaviour {
 		
 		isMuteki = false;
 		
+		if(isJet){
+			EndJet();
+		}
 		isJet = false;
 		
+		if(isMagnet){
+			EndMagnet();
+		}
 		isMagnet = false;
 		
 		mutekiRemainTime = 0.0f;
@@ -424,9 +430,9 @@ public class Cart : MonoBehaviour {
 		}
 		RaycastHit2D hit = Physics2D.Raycast(transform.position, - Vector2.up, 5.0f, layerMask);
 		groundY = hit.point.y;
-		// A missed Raycast2D returns a zero point, so a y of exactly 0 is read as a miss. Real
-		// ground at y = 0 is read the same way.
-		if(Mathf.Approximately(groundY, 0.0f)){
+		// A missed Raycast2D has no collider (and a zero point), so it is read as a miss; real
+		// ground at y = 0 is still ground.
+		if(hit.collider == null){
 			groundY = -10.0f;
 		}
 	}
@@ -665,9 +671,6 @@ public class Cart : MonoBehaviour {
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE_Muteki();
 		SingletonMonoBehaviour<VoiceController>.Instance.PlayVoice_Muteki(1.0f);
 		
-		// The shake lasts for the base muteki time, even when this call extends an effect that is
-		// already running.
-		FindObjectOfType<MainCamera>().CameraShake(mutekiTime, 0.5f);
 		//ジェット解除
 		if(isJet){
 			EndJet();
@@ -678,13 +681,16 @@ public class Cart : MonoBehaviour {
 			EndOiled();
 		}
 		
+		// The shake lasts for the base muteki time, even when this call extends an effect that is
+		// already running.
+		FindObjectOfType<MainCamera>().CameraShake(mutekiTime, 0.5f);
+		
 		//既に有効だった場合は効果を伸ばす
 		if(isMuteki){
 			mutekiRemainTime += mutekiTime;
 		}else{
 			mutekiRemainTime = mutekiTime;
 		}
-		isMuteki = true;
 		
 
 		if(isMuteki){
@@ -692,6 +698,7 @@ public class Cart : MonoBehaviour {
 		}else{
 			scrollManager.SetTempSpeed(mutekiSpeed);
 		}
+		isMuteki = true;
 	
 		//レイヤー番号を取得
 		int layerP = LayerMask.NameToLayer("Player");
@@ -703,6 +710,7 @@ public class Cart : MonoBehaviour {
 		Physics2D.IgnoreLayerCollision(layerM, layerD, true);
 		Physics2D.IgnoreLayerCollision(layerP, layerF, false);
 		//フォースフィールドの演出
+		forceField.SetActive(true);
 		forceField.GetComponent<ParticleSystem>().emissionRate = 15f;
 		
 		cartAnimator.SetBool("IsMuteki", true);
@@ -788,7 +796,6 @@ public class Cart : MonoBehaviour {
 	//ジェットのフラグをオンに、フレーム変数をセット
 	public void SetJet(){
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE_CartJet();
-		FindObjectOfType<MainCamera>().CameraShake(mutekiTime, 0.5f);
 		//既に有効化されているなら時間を延長する
 		//無敵時なら解除
 		if(isMuteki){
@@ -797,6 +804,7 @@ public class Cart : MonoBehaviour {
 		if(isMagnet){
 			EndMagnet();
 		}
+		FindObjectOfType<MainCamera>().CameraShake(mutekiTime, 0.5f);
 		
 		// Extending the jet adds 3 s. The scroll speed and effect are set only on the first
 		// activation.

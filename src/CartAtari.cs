@@ -193,7 +193,10 @@ public class CartAtari : MonoBehaviour {
 			// single hit reaches the first damaged sprite.
 			FindObjectOfType<MainCamera>().CameraShake(0.5f, 2.0f);
 			explodeForce();
-			SingletonMonoBehaviour<VoiceController>.Instance.PlayVoice_Crushing();
+			// A hit that killed the cart has already played the death voice.
+			if(cart.GetComponent<Cart>().IsAlive()){
+				SingletonMonoBehaviour<VoiceController>.Instance.PlayVoice_Crushing();
+			}
 		}else{
 			SingletonMonoBehaviour<VoiceController>.Instance.PlayVoice_MutekiClush();
 		}
@@ -209,14 +212,17 @@ public class CartAtari : MonoBehaviour {
 		
 		//無敵でないなら
 		if(!cart.GetComponent<Cart>().IsMuteki()){
+			bool died;
 			if(type == 0){
 				FindObjectOfType<MainCamera>().CameraShake(0.5f, 1.5f);
-				collisionForce(1);
+				died = collisionForce(1);
 			}else{
 				FindObjectOfType<MainCamera>().CameraShake(0.5f, 2.0f);
-				collisionForce(2);
+				died = collisionForce(2);
 			}
-			SingletonMonoBehaviour<VoiceController>.Instance.PlayVoice_Crushing();
+			if(!died){
+				SingletonMonoBehaviour<VoiceController>.Instance.PlayVoice_Crushing();
+			}
 		}else{
 			SingletonMonoBehaviour<VoiceController>.Instance.PlayVoice_MutekiClush();
 		}

@@ -18,7 +18,8 @@ public class CoinSeed : MonoBehaviour {
 		// 見えなくする
 		this.GetComponent<SpriteRenderer>().enabled=false;
 		
-		// Every early return leaves the hidden seed in the scene; only a spawned coin removes it.
+		// The error returns leave the hidden seed in the scene; a seed removes itself once it has
+		// spawned its coin or rolled none.
 		if (coinPrefabs.Length <= 0) {
 			Debug.LogError ("CoinSeed couldn't make coin.(Empty Prefab)");
 			return;
@@ -26,6 +27,7 @@ public class CoinSeed : MonoBehaviour {
 		
 		float per = this.percent;
 		if (per <= 0.0f) {
+			Destroy (this.gameObject);
 			return;
 		}
 		if (per >= 100.0f) {
@@ -37,6 +39,7 @@ public class CoinSeed : MonoBehaviour {
 		// more it always spawns.
 		if (selId > per) {
 			// 排出されないことになったら何もしない
+			Destroy (this.gameObject);
 			return;
 		}
 		

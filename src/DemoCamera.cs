@@ -44,9 +44,9 @@ public class DemoCamera : MonoBehaviour
         // rate.
         deg2 += 0.3f;
 
-        if (deg1 >= 360)
+        if (deg2 >= 360)
         {
-            deg1 = 0;
+            deg2 = 0;
         }
         float sine = (Mathf.Sin(deg2 * Mathf.Deg2Rad) + 1) / 2;
         // sine runs 0 to 1, so the size swings between 6.1 and 4.9 around 5.5.

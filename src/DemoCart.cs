@@ -156,12 +156,12 @@ public class DemoCart : MonoBehaviour {
 
 		// 自身の真下にある足場を検索
 		RaycastHit2D hit = Physics2D.Raycast(transform.position, -Vector2.up, 5f, layerMask);
-		// When the 5-unit ray hits nothing, hit.point is zero. The check below turns that into "no
-		// ground".
+		// When the 5-unit ray hits nothing, it has no collider and hit.point is zero. The check
+		// below turns that into "no ground"; real ground at y = 0 is kept.
 		groundY = hit.point.y;
 
 		// 足場が見つからなければ、十分下にあるものとする
-		if (Mathf.Approximately(groundY, 0f)) {
+		if (hit.collider == null) {
 			groundY = -10f;
 		}
 	}

@@ -40,13 +40,13 @@ public class ItemSupplyer : MonoBehaviour {
 
         //Check Percent
         float listnerPersent = percent;
-        if (listnerPersent <= 0f) { return; }          //0%
+        if (listnerPersent <= 0f) { Destroy(gameObject); return; }          //0%
         if(listnerPersent >= 100f) { listnerPersent = 100f; }
 
         // Percent is on a 0 to 100 scale; with percent 25, a roll of 30 returns and a roll of 10
         // spawns.
         float nowPercent = Random.Range(0f, 100f);
-        if(nowPercent > listnerPersent) { return; }
+        if(nowPercent > listnerPersent) { Destroy(gameObject); return; }
 
         //Make Item
         int randomNum = Random.Range(0, itemPrefabs.Length);
@@ -64,8 +64,8 @@ public class ItemSupplyer : MonoBehaviour {
         {
             roadPattern.SetHasItem(true);
         }
-        // The supplier is destroyed only after a successful spawn; early returns leave it in place
-        // with its sprite hidden.
+        // The supplier is destroyed after a spawn or a failed roll; the other early returns leave it
+        // in place with its sprite hidden.
         Destroy(gameObject);
 	}
 }

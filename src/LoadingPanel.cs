@@ -36,7 +36,7 @@ public class LoadingPanel : MonoBehaviour {
 
 		// One dot step every 10 frames over 5 states: frame 25 gives 2, so two dots.
 		int i = (dotCount/10) % 5;
-		loadingText.text = "Loading  ";
+		loadingText.text += "  ";
 		if( i == 0 ) {
 			//　なにもしない
 		} else if( i == 1 ) {

@@ -31,6 +31,7 @@ public class RiderCat : MonoBehaviour {
 			// frames. The timing depends on frame rate.
 			if (this.startRidePer >= 1f) {
 				isStartRide = false;
+				this.transform.localPosition = standartLocalPos;
 			}else{
 				Vector3 ridePos = standartLocalPos;
 				float addY = Mathf.Lerp(-0.9f, 0f, this.startRidePer);

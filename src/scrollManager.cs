@@ -93,8 +93,14 @@ public class ScrollManager : MonoBehaviour {
 		createPatternNum = 0;
 		lastItemPatternNum = 0;
 
+		foreach(GameObject pattern in patternList){
+			Destroy(pattern);
+		}
+		patternList.Clear();
+
 		roadHeight = 0;
 		allRoadLength = 0;
+		distance = 0;
 		mapLv = 1;
 		patternNumInLv = 0;
 		prevPatternId = 0;

@@ -83,14 +83,24 @@ public class CartRuleTests : GameWorld {
 	}
 
 	[Fact]
+	public void GroundAtHeightZeroHoldsTheCart() {
+		Run(19);
+		HitBoxOff();
+		LowerTheGroundToZero();
+		Do("frames 30");
+		Assert.True(cart.IsAlive());
+		Assert.Equal(0.3f, cart.transform.position.y, 3);
+	}
+
+	[Fact]
 	public void MutekiLastsFiveSecondsSlowsNearItsEndAndIsExtended() {
 		Run(14);
 		HitBoxOff();
 		cart.SetMuteki();
 		Assert.True(cart.IsMuteki());
-		Assert.Equal(-60f, sm.GetScrollSpeed());
+		Assert.Equal(-40f, sm.GetScrollSpeed());
 		Do("frames 100");
-		Assert.Equal(-60f, sm.GetScrollSpeed());
+		Assert.Equal(-40f, sm.GetScrollSpeed());
 		Do("frames 10");	// under 30 % left
 		Assert.Equal(-28f, sm.GetScrollSpeed(), 3);
 		Assert.True(cart.GetComponent<Animator>().GetBool("IsMutekiEnding"));
@@ -143,7 +153,7 @@ public class CartRuleTests : GameWorld {
 		Assert.Equal(-55f, sm.GetScrollSpeed());
 		cart.SetMuteki();
 		Assert.False(cart.IsJet());
-		Assert.Equal(-60f, sm.GetScrollSpeed());
+		Assert.Equal(-40f, sm.GetScrollSpeed());
 		cart.SetJet();
 		cart.SetMagnet();
 		Assert.False(cart.IsJet());

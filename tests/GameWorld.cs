@@ -38,6 +38,13 @@ public abstract class GameWorld : IDisposable {
 		Assert.Equal("GameScene", EngineHost.SceneName);
 	}
 
+	/// <summary>Moves every piece of road down so that the ground's top is at y 0 (from 1.7).</summary>
+	protected static void LowerTheGroundToZero() {
+		foreach (GameObject road in GameObject.FindGameObjectsWithTag("Road")) {
+			road.transform.position += new Vector3(0f, -1.7f, 0f);
+		}
+	}
+
 	protected static T Find<T>() where T : UnityEngine.Object {
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}

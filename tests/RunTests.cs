@@ -228,7 +228,8 @@ public class RunTests : GameWorld {
 		Do("frames 3");
 		Assert.True(Cart.IsMuteki());
 		Assert.False(Cart.IsJet());
-		Assert.Equal(-60f, Find<ScrollManager>().GetScrollSpeed());
+		Assert.Equal(-40f, Find<ScrollManager>().GetScrollSpeed());
+		Assert.True(Cart.transform.FindChild("ForceField").gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -33,6 +33,26 @@ public class ScrollRuleTests : GameWorld {
 	}
 
 	[Fact]
+	public void RoadStartAfterAGameOverBeginsANewRoadFromZero() {
+		Boot(4);
+		StartRun();
+		ScrollManager sm = Find<ScrollManager>();
+		Set(sm, "distance", 650f);
+		Do("frames 1");
+		sm.EndScroll();
+		int lvUps = LogCount("play voiceLvUp");
+		sm.RoadStart(false);
+		sm.RegularScroll();
+		Do("frames 2");
+		Assert.Equal(1, sm.GetMapLv());
+		Assert.Equal(1, sm.GetDistance());
+		Assert.Equal(lvUps, LogCount("play voiceLvUp"));
+		float[] markers = GameObject.FindGameObjectsWithTag("Marker").Select(m => m.transform.position.x).ToArray();
+		Assert.Equal(4, markers.Length);	// the two new pieces, one after the other
+		Assert.Equal(80f, markers.Max() - markers.Min(), 3);
+	}
+
+	[Fact]
 	public void TempSpeedIgnoresPositiveMovesTheRoadOutlastsALevelUpAndReturnsToTheLevelSpeed() {
 		Boot(3);
 		StartRun();

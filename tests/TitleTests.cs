@@ -20,6 +20,14 @@ public class TitleTests : GameWorld {
 	}
 
 	[Fact]
+	public void TheDemoCartRunsOnGroundAtHeightZero() {
+		Boot(2);
+		LowerTheGroundToZero();
+		Do("frames 30");
+		Assert.Equal(0.3f, GameObject.Find("DemoCart").transform.position.y, 3);
+	}
+
+	[Fact]
 	public void OptionVolumesAreKeptAfterARestart() {
 		Boot(2);
 		// no frame between the presses: each press still comes after the Starts that are due
